@@ -126,7 +126,7 @@ public class Menu : MonoBehaviour
         {
             changescreen(menupanel, exitpanel);
         }
-        if(menupanel.activeSelf||maininfopanel.activeSelf)
+        if(menupanel.activeSelf||guninfopanel.activeSelf)
         {
             pointspanel.SetActive(false);
         }
@@ -144,7 +144,7 @@ public class Menu : MonoBehaviour
         screenholder.Push(newscreen);
         // The points bar is hidden on the main menu and the info screen and shown on every other
         // panel.
-        if (menupanel.activeSelf || maininfopanel.activeSelf )
+        if (menupanel.activeSelf || guninfopanel.activeSelf )
         {
             pointspanel.SetActive(false);
         }
