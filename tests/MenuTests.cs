@@ -86,7 +86,7 @@ public class MenuTests : GameTest
 		menu.soundpressed();
 		Assert.Equal(0, Pref("Sound"));
 		Assert.False(music.isPlaying);
-		SoundManagerFire();
+		StartWaveAndShoot();
 		Assert.DoesNotContain("[sound] fire", Said);
 
 		gui.homepressed();
@@ -94,11 +94,11 @@ public class MenuTests : GameTest
 		menu.soundpressed();
 		Assert.Equal(1, Pref("Sound"));
 		Assert.True(menu.GetComponent<AudioSource>().isPlaying);
-		SoundManagerFire();
+		StartWaveAndShoot();
 		Assert.Contains("[sound] fire", Said);
 	}
 
-	static void SoundManagerFire()
+	static void StartWaveAndShoot()
 	{
 		StartWave(0);
 		Shoot(GameObject.Find("Player"));

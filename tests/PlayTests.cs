@@ -40,6 +40,25 @@ public class PlayTests : GameTest
 	}
 
 	[Fact]
+	public void Wave_ducks_stay_on_their_flight_and_three_fly_until_one_is_shot()
+	{
+		StartWave(1);
+		Engine.Run(12);
+		var ducks = GameObject.FindGameObjectsWithTag("Duck");
+		Assert.Equal(3, ducks.Length);
+		var x = ducks.Select(d => d.transform.position.x).ToArray();
+		Engine.Run(0.2f);
+		for (int i = 0; i < 3; i++)
+		{
+			Assert.NotEqual(x[i], ducks[i].transform.position.x);
+			Assert.InRange(ducks[i].transform.position.x, BoundryPosition.instance.minX, BoundryPosition.instance.maxX);
+		}
+		Shoot(ducks[0]);
+		Engine.Run(5);
+		Assert.Equal(3, GameObject.FindGameObjectsWithTag("Duck").Length);
+	}
+
+	[Fact]
 	public void Wave_ends_when_time_runs_out_or_an_enemy_is_shot()
 	{
 		StartWave(0);
