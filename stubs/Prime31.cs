@@ -6,12 +6,7 @@ using UnityEngine;
 
 namespace Prime31
 {
-	public class P31Error
-	{
-		public string message;
-
-		public override string ToString() => message;
-	}
+	public class P31Error { }
 
 	public class GooglePurchase
 	{

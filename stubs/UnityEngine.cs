@@ -323,7 +323,6 @@ namespace UnityEngine
 	{
 		public bool flipX;
 		public Color color = new Color(1, 1, 1, 1);
-		public Sprite sprite;
 	}
 
 	public class Animator : Behaviour
