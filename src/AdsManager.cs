@@ -149,7 +149,9 @@ public class AdsManager : MonoBehaviour {
 	{
 		string deviceID = string.Empty;
 
-		deviceID=GetAndroidAdMobID ();
+		if (test_mode) {
+			deviceID=GetAndroidAdMobID ();
+		}
 
 		// The device ID is registered as a test device only in test_mode.
 		return new AdRequest.Builder().AddTestDevice("SIMULATOR").

@@ -176,8 +176,8 @@ public class Duck : MonoBehaviour {
 		}
 
 		float x;
-		// Middle waypoints lie on the viewport diagonal, with equal x and y.
-		for(int i=1;i<randompoints.Length-1;i++){
+		// The waypoints before the last lie on the viewport diagonal, with equal x and y.
+		for(int i=0;i<randompoints.Length-1;i++){
 			x = Random.Range(0.1f, 0.9f);
 			randompoints [i] = BoundryPosition.instance.desiredposition (x, x);
 		}
@@ -297,7 +297,7 @@ public class Duck : MonoBehaviour {
 
 
 
-						if (x < 45 && !repeat) {
+						if (x > 45 && !repeat) {
 							transform.eulerAngles = Vector3.Lerp (transform.eulerAngles, new Vector3 (transform.eulerAngles.x,
 								transform.eulerAngles.y, transform.eulerAngles.z - 2), 1.5f);
 						} else {
@@ -308,7 +308,7 @@ public class Duck : MonoBehaviour {
 								transform.eulerAngles.y, transform.eulerAngles.z + 2), 1.5f);
 
 
-							if (x < 65 && repeat) {
+							if (x > 65 && repeat) {
 								repeat = false;
 							}
 

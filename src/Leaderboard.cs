@@ -50,8 +50,8 @@ public class Leaderboard : MonoBehaviour {
     private void authenticationSucceededEvent( string param )
 	{
 		if (show_leaderboard) {
-			submit_score ();
 			show_leaderboard = false;
+			submit_score ();
 		}
 	}
 
@@ -81,5 +81,9 @@ public class Leaderboard : MonoBehaviour {
 	private void submitScoreFailedEvent( string leaderboardId, string error )
 	{
 		Debug.Log( "report Score Failed Event: " + error );
+		if (show_leaderboard) {
+			PlayGameServices.showLeaderboards();
+			show_leaderboard = false;
+		}
 	}
 }

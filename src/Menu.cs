@@ -47,7 +47,8 @@ public class Menu : MonoBehaviour
     public void guninfopressed()
     {
         guninfopanel.SetActive(false);
-        changescreen(menupanel, menupanel);
+        screenholder.Pop();
+        menupanel.SetActive(true);
     }
     public void playpressed()
     {

@@ -92,6 +92,9 @@ namespace Prime31
 
 		public static bool isSignedIn() => signedIn;
 
+		/// <summary>How the player signs out in the Play Games app. Only a test's own call does it.</summary>
+		public static void signOut() => signedIn = false;
+
 		public static void submitScore(string leaderboardId, long score, string scoreTag)
 		{
 			boards[leaderboardId] = Math.Max(score, boards.GetValueOrDefault(leaderboardId));

@@ -150,6 +150,14 @@ public class MenuTests : GameTest
 		Assert.Contains("[games] score 90 submitted to board-endless", Said);
 		Assert.Equal(90, Pref("last_leader_score2"));
 		Assert.Equal(2, Count("[games] leaderboards shown"));
+
+		// Signed out: the boards show once sign-in is answered and then the new best's submission.
+		PlayGameServices.signOut();
+		PlayerPrefs.SetInt("InfinityScore", 120);
+		menu.leaderboardpressed();
+		Engine.Run(0.1f);
+		Assert.Contains("[games] score 120 submitted to board-endless", Said);
+		Assert.Equal(3, Count("[games] leaderboards shown"));
 	}
 
 	[Fact]
