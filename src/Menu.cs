@@ -47,8 +47,7 @@ public class Menu : MonoBehaviour
     public void guninfopressed()
     {
         guninfopanel.SetActive(false);
-        screenholder.Pop();
-        menupanel.SetActive(true);
+        backpressed();
     }
     public void playpressed()
     {
