@@ -27,10 +27,9 @@ public class Duck : MonoBehaviour {
 		rend = GetComponent<SpriteRenderer> ();
 		
 
-		int num;
-		// num is 1-7. 2 gives a straight path and 3 a diagonal one; every other value gives a
+		// path is 1-7. 2 gives a straight path and 3 a diagonal one; every other value gives a
 		// random path (5 in 7).
-		num = Random.Range (1, 8);
+		int path = Random.Range (1, 8);
 
 		// Level 1 uses the wave speed; other levels use a fixed 4.
 		if (GameValues.levelno == 1) {
@@ -41,11 +40,11 @@ public class Duck : MonoBehaviour {
 
 		waitforEffect = false;
 
-		if (num == 1) {
+		if (path == 1) {
 			randompath ();
-		}else if( num == 2){
+		}else if( path == 2){
 			straight ();
-		}else if( num == 3){
+		}else if( path == 3){
 			diagnol ();
 		}else {
 			randompath ();
@@ -68,12 +67,12 @@ public class Duck : MonoBehaviour {
 		// viewport height from -0.3 to 1.2.
 		randompoints = new Vector3[Random.Range (3, 7)];
 
-		int num = Random.Range (1, 4);
-		if (num == 1)
+		int side = Random.Range (1, 4);
+		if (side == 1)
 		{
 			transform.position = BoundryPosition.instance.desiredposition(1.3f, Random.Range (0.1f, 0.9f));
 			randompoints [randompoints.Length-1] = BoundryPosition.instance.desiredposition (-0.3f,  Random.Range (-0.3f, 1.2f));
-		}else if( num == 2){
+		}else if( side == 2){
 			transform.position =  BoundryPosition.instance.desiredposition(-0.3f, Random.Range (0.1f, 0.9f));
 			randompoints [randompoints.Length-1] = BoundryPosition.instance.desiredposition (1.3f,  Random.Range (-0.3f, 1.2f));
 		}else {
@@ -134,18 +133,16 @@ public class Duck : MonoBehaviour {
 	}
 
 	private void straight(){
-		int num;
-
-		num = Random.Range (1, 3);
+		int side = Random.Range (1, 3);
 
 		// A single waypoint: with index 0, Update ends the path as soon as point is reached.
 		randompoints = new Vector3[1];
 
-		if (num == 1){
+		if (side == 1){
 			
 			transform.position = BoundryPosition.instance.desiredposition(1.3f, Random.Range (0.1f, 0.9f));
 			point = BoundryPosition.instance.desiredposition (-0.3f, Random.Range (0.3f, 0.9f));
-		}else if( num == 2){
+		}else if( side == 2){
 			transform.position =  BoundryPosition.instance.desiredposition(-0.3f, Random.Range (0.1f, 0.9f));
 			point = BoundryPosition.instance.desiredposition (1.3f, Random.Range (0.3f, 0.9f));
 		}else {
@@ -158,17 +155,14 @@ public class Duck : MonoBehaviour {
 	private void diagnol(){
 
 		randompoints = new Vector3[Random.Range (2, 7)];
-		int num;
-
-
-		num = Random.Range (1, 3);
-		if (num == 1){
+		int side = Random.Range (1, 3);
+		if (side == 1){
 
 			transform.position = 
 				BoundryPosition.instance.desiredposition(1.3f, Random.Range (0.1f, 0.9f));
 			randompoints [randompoints.Length-1] = 
 				BoundryPosition.instance.desiredposition (-0.3f,  Random.Range (-0.3f, 1.2f));
-		}else if( num == 2){
+		}else if( side == 2){
 			transform.position =  
 				BoundryPosition.instance.desiredposition(-0.3f, Random.Range (0.1f, 0.9f));
 			randompoints [randompoints.Length-1] = 
