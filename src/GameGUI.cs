@@ -25,7 +25,7 @@ public class GameGUI : MonoBehaviour {
 	public GameObject tap;
 
 	public GameObject lifeanim;
-	GameObject[] obj;
+	GameObject[] ducks;
 
 	public Text minuttext;
 	public Text secondtext;
@@ -312,15 +312,15 @@ public class GameGUI : MonoBehaviour {
 
 	void calculatestars(){
 
-		float budget = (remainingtime*100)/GameValues.time;
-		if (budget >=  40 ) {
+		float remainingpercent = (remainingtime*100)/GameValues.time;
+		if (remainingpercent >=  40 ) {
 			if (PlayerPrefs.GetInt (GameValues.wavenum-1 + "Stars") < 3) {
 				PlayerPrefs.SetInt (GameValues.wavenum-1 + "Stars", 3);
 			}
 			star1.SetActive (true);
 			star2.SetActive (true);
 			star3.SetActive (true);
-		} else if (budget >= 20 ) {
+		} else if (remainingpercent >= 20 ) {
 			if (PlayerPrefs.GetInt (GameValues.wavenum-1 + "Stars") < 2) {
 				PlayerPrefs.SetInt (GameValues.wavenum-1 + "Stars", 2);
 			}
@@ -335,13 +335,13 @@ public class GameGUI : MonoBehaviour {
 	}
 	void GamePlaycalculatestars(){
 
-		float budget = (remainingtime*100)/GameValues.time;
-		if (budget >=  40 ) {
+		float remainingpercent = (remainingtime*100)/GameValues.time;
+		if (remainingpercent >=  40 ) {
 			leftStar.SetActive (true);
 			centerStar.SetActive (true);
 			rightStar.SetActive (true);
 			stars = 3;
-		} else if (budget >= 20 ) {
+		} else if (remainingpercent >= 20 ) {
 			leftStar.SetActive (true);
 			centerStar.SetActive (true);
 			rightStar.SetActive (false);
@@ -376,10 +376,10 @@ public class GameGUI : MonoBehaviour {
 	}
 
 	void destroyallducks(){
-		obj  = GameObject.FindGameObjectsWithTag ("Duck2");
+		ducks  = GameObject.FindGameObjectsWithTag ("Duck2");
 
-		for (int i = 0; i < obj.Length; i++) {
-			Destroy (obj [i]);
+		for (int i = 0; i < ducks.Length; i++) {
+			Destroy (ducks [i]);
 		}
 	}
 
@@ -436,8 +436,8 @@ public class GameGUI : MonoBehaviour {
 	public void Rewardedcontinue(){
 
 		if (GameValues.levelno == 1) {
-			float x = GameValues.time - remainingtime;
-			totaltime = totaltime + x;
+			float elapsed = GameValues.time - remainingtime;
+			totaltime = totaltime + elapsed;
 			isgameover = false;
 			Time.timeScale = 1;
 			gameoverpanel.SetActive (false);
@@ -464,8 +464,8 @@ public class GameGUI : MonoBehaviour {
 			showad ();
 			if (GameValues.levelno == 1) {
 				PlayerPrefs.SetInt ("TotalCoins", PlayerPrefs.GetInt ("TotalCoins") - 50);
-				float x = GameValues.time - remainingtime;
-				totaltime = totaltime + x;
+				float elapsed = GameValues.time - remainingtime;
+				totaltime = totaltime + elapsed;
 				isgameover = false;
 				Time.timeScale = 1;
 				gameoverpanel.SetActive (false);
