@@ -85,7 +85,7 @@ public class BirdsManager : MonoBehaviour {
 		count = 0;
 		GameValues.wavenum++;
 		// Wave 4 gives 8 ducks, time 48 and speed 5.1. Speed reaches the 7.5 cap at wave 100.
-		GameValues.totalducks =(2 * GameValues.wavenum);
+		GameValues.totalducks = 2 * GameValues.wavenum;
 		GameValues.time = 6 * GameValues.totalducks;
 		GameValues.speed = 5f + 0.025f*GameValues.wavenum;
 		if (GameValues.speed >= 7.5f) {
@@ -102,12 +102,11 @@ public class BirdsManager : MonoBehaviour {
 	/// </summary>
 	private void checkenemieslimit(){
 		
-		int numb = GameValues.wavenum;
-		if (numb > 15) {
+		if (GameValues.wavenum > 15) {
 			enemyspawnlimit = 8;
-		} else if (numb > 15) {
+		} else if (GameValues.wavenum > 15) {
 			enemyspawnlimit = 6;
-		} else if (numb > 5) {
+		} else if (GameValues.wavenum > 5) {
 			enemyspawnlimit = 4;
 		} else {
 			enemyspawnlimit = 3;
