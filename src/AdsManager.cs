@@ -155,7 +155,7 @@ public class AdsManager : MonoBehaviour {
 
 		// The device ID is registered as a test device only in test_mode.
 		return new AdRequest.Builder().AddTestDevice("SIMULATOR").
-			AddTestDevice(test_mode?deviceID:string.Empty).Build();
+			AddTestDevice(deviceID).Build();
 	}
 
 
@@ -163,13 +163,13 @@ public class AdsManager : MonoBehaviour {
 	/// Android only: the test-device ID is the MD5 of the device's Android ID, in uppercase hex.
 	/// </summary>
 	private string GetAndroidAdMobID() {
-		AndroidJavaClass actClass = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject actCls = actClass.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaObject contRes = actCls.Call<AndroidJavaObject>("getContentResolver");
-		AndroidJavaObject androidId = new AndroidJavaObject("android.provider.Settings$Secure");
-		string getValue = androidId.CallStatic<String>("getString", contRes, "android_id");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer");
+		AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaObject contentResolver = activity.Call<AndroidJavaObject>("getContentResolver");
+		AndroidJavaObject settingsSecure = new AndroidJavaObject("android.provider.Settings$Secure");
+		string androidId = settingsSecure.CallStatic<String>("getString", contentResolver, "android_id");
 
-		return Md5Sum(getValue).ToUpper();
+		return Md5Sum(androidId).ToUpper();
 	}
 
 	string Md5Sum(string strToEncrypt)
