@@ -89,8 +89,8 @@ public class Player : MonoBehaviour
                 }
                 else if (hit.transform.CompareTag("Duck2"))
                 {
-                    Duck move = hit.transform.GetComponent<Duck>();
-                    move.die();
+                    Duck duck = hit.transform.GetComponent<Duck>();
+                    duck.die();
                     GameGUI.instance.updatescore();
                     dog.SetActive(true);
                     SoundManager.instance.DogBarksound();
