@@ -225,9 +225,9 @@ public class Menu : MonoBehaviour
         InappPurchase.instance.purchaseProduct(id);
     }
 
-    public void modepressed(int num)
+    public void modepressed(int mode)
     {
-        if(num == 1)
+        if(mode == 1)
         {
             changescreen(modepanel, wavepanel);
         }
@@ -246,10 +246,10 @@ public class Menu : MonoBehaviour
             changescreen(modepanel, gunpanel);
         }
     }
-    public void wavepressed(int num)
+    public void wavepressed(int waveindex)
     {
         // Worked example: wave index 4 gives wavenum 5, 10 birds, time 52 and speed 5.125.
-        GameValues.wavenum = num + 1;
+        GameValues.wavenum = waveindex + 1;
         GameValues.totalducks = 2 * GameValues.wavenum;
         GameValues.spawnlimit = 3;
         GameValues.scoremultiple = 5;
